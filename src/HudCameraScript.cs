@@ -266,6 +266,7 @@ public class HudCameraScript : MonoBehaviour
     {
         ClickFun();
         Time.timeScale = 1;
+        isPause = false;
         pauseMenu.SetActive(false);
 
 
