@@ -61,7 +61,7 @@ public class GameOver : MonoBehaviour {
 		}
 		
 		if (PlayerPrefs.GetString ("GameOver") == "LevelSkipped") {
-			GoogleAnalytics.instance.LogScreen ("TimeUp = " + PlayerPrefs.GetInt ("Level"));
+			GoogleAnalytics.instance.LogScreen ("LevelSkipped = " + PlayerPrefs.GetInt ("Level"));
 			levelSkippedpanel.SetActive( true);
 			levelskiptext.text="You have skiped level# "+ levelpref;
 			// Unlike completion, this adds one whichever level was skipped.
