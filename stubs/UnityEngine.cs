@@ -39,7 +39,7 @@ namespace UnityEngine
         {
             Time.deltaTime = length * Time.timeScale;
             time += Time.deltaTime;
-            var live = objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<MonoBehaviour>().ToList();
+            var live = Live<MonoBehaviour>().ToList();
             foreach (var b in live.Where(b => !b.awoken)) { b.awoken = true; b.Call("Awake"); }
             foreach (var b in live.Where(b => b.enabled && !b.started)) { b.started = true; b.Call("Start"); }
             foreach (var b in live.Where(b => b.enabled && b.started)) b.Call("Update");
@@ -49,6 +49,9 @@ namespace UnityEngine
             if (requested != null) Open(requested);
         }
 
+        /// <summary>The components of type T on active objects.</summary>
+        internal static IEnumerable<T> Live<T>() => objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<T>();
+
         internal static void Step(IEnumerator routine)
         {
             if (routine.MoveNext()) routines.Add((routine, time + (routine.Current is WaitForSeconds w ? w.seconds : 0)));
@@ -57,8 +60,7 @@ namespace UnityEngine
 
     public class Object
     {
-        public static T FindObjectOfType<T>() where T : class =>
-            Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<T>().FirstOrDefault();
+        public static T FindObjectOfType<T>() where T : class => Engine.Live<T>().FirstOrDefault();
     }
 
     public class GameObject : Object
