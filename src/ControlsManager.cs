@@ -64,7 +64,7 @@ public class ControlsManager : MonoBehaviour {
             controls[9].GetComponent<Image>().enabled = true;
             controls[10].SetActive(true);
             controls[11].SetActive(false);
-            GetComponent<Rigidbody>().velocity = Vector3.one;
+            GetComponent<Rigidbody>().velocity = Vector3.zero;
         }
     }
 }

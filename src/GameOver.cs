@@ -72,7 +72,7 @@ public class GameOver : MonoBehaviour {
 			GoogleAnalytics.instance.LogScreen("Crash = "+ PlayerPrefs.GetInt("Level"));
 			crash.SetActive(true);
 		}
-		// Time-up and crash store an earning of 0, so those results leave the total unchanged.
+		// Time-up, crash and skip store an earning of 0, so those results leave the total unchanged.
 		// E.g. total 300 plus earning 150 saves 450.
 		totalEarning = PlayerPrefs.GetInt ("TotalEarning") + PlayerPrefs.GetInt ("Earning");
 		PlayerPrefs.SetInt ("TotalEarning", totalEarning);

@@ -276,6 +276,8 @@ public class HudCameraScript : MonoBehaviour
     {
         ClickFun();
         AdsHandler.Instance.ShowRewardedAd();
+        PlayerPrefs.SetInt("Earning", 0);
+        PlayerPrefs.SetInt("Time", 0);
         PlayerPrefs.SetString("GameOver", "LevelSkipped");
         SceneManager.LoadScene("Game Over");
     }

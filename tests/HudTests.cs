@@ -112,9 +112,13 @@ public class HudTests : GameTest
         Game.Open("Level1");
         Game.hud.MenuFun();
         Assert.Equal("MainMenu", Engine.requested);
+        PlayerPrefs.SetInt("Earning", 150);
+        PlayerPrefs.SetInt("Time", 149);
         Game.hud.LevelSkip();
         Assert.Contains("AdsHandler.ShowRewardedAd", log.ToString());
         Assert.Equal("LevelSkipped", PlayerPrefs.GetString("GameOver"));
+        Assert.Equal(0, PlayerPrefs.GetInt("Earning"));
+        Assert.Equal(0, PlayerPrefs.GetInt("Time"));
         Assert.Equal("Game Over", Engine.requested);
     }
 }
