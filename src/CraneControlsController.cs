@@ -14,8 +14,8 @@ public class CraneControlsController : MonoBehaviour {
     public float inputValue;
 
     float cabRotationInput;
-    float DipperRoationInput;
-    float bucketRotaionInput;
+    float dipperRotationInput;
+    float bucketRotationInput;
     float boomRotationInput;
 
     /// <summary>
@@ -33,7 +33,7 @@ public class CraneControlsController : MonoBehaviour {
     // Update is called once per frame
     void Update () {
         GetInput();
-        craneInputControl(cabRotationInput, DipperRoationInput, bucketRotaionInput, boomRotationInput);
+        craneInputControl(cabRotationInput, dipperRotationInput, bucketRotationInput, boomRotationInput);
     }
 
     public static void changeControlsToCrane()
@@ -46,12 +46,12 @@ public class CraneControlsController : MonoBehaviour {
     void GetInput ()
     {
         cabRotationInput = CrossPlatformInputManager.GetAxis("Horizontal_crane1");
-        DipperRoationInput = CrossPlatformInputManager.GetAxis("Vertical_crane1");
-        bucketRotaionInput = CrossPlatformInputManager.GetAxis("Horizontal_crane");
+        dipperRotationInput = CrossPlatformInputManager.GetAxis("Vertical_crane1");
+        bucketRotationInput = CrossPlatformInputManager.GetAxis("Horizontal_crane");
         boomRotationInput = CrossPlatformInputManager.GetAxis("Vertical_crane");
     }
 
-    void craneInputControl(float cabRotationInput, float DipperRoationInput, float bucketRotaionInput, float boomRotationInput)
+    void craneInputControl(float cabRotationInput, float dipperRotationInput, float bucketRotationInput, float boomRotationInput)
     {
         // inputValue acts as a dead zone: an axis must pass it in either direction before anything
         // moves.
@@ -85,7 +85,7 @@ public class CraneControlsController : MonoBehaviour {
                 excavatorSound.SetActive(true);
             }
         }
-        if (DipperRoationInput > inputValue)
+        if (dipperRotationInput > inputValue)
         {
             if (dipper.transform.localEulerAngles.x >= 272 || dipper.transform.localEulerAngles.x <= 36)
             {
@@ -93,7 +93,7 @@ public class CraneControlsController : MonoBehaviour {
                 excavatorSound.SetActive(true);
             }
         }
-        if (DipperRoationInput < -inputValue)
+        if (dipperRotationInput < -inputValue)
         {
             if (dipper.transform.localEulerAngles.x >= 270 || dipper.transform.localEulerAngles.x <= 0)
             {
@@ -101,7 +101,7 @@ public class CraneControlsController : MonoBehaviour {
                 excavatorSound.SetActive(true);
             }
         }
-        if (bucketRotaionInput > inputValue)
+        if (bucketRotationInput > inputValue)
         {
             if (bucket.transform.localEulerAngles.x >= 275 || bucket.transform.localEulerAngles.x <= 70)
             {
@@ -110,7 +110,7 @@ public class CraneControlsController : MonoBehaviour {
             }
         }
 
-        if (bucketRotaionInput < -inputValue)
+        if (bucketRotationInput < -inputValue)
         {
             if (bucket.transform.localEulerAngles.x >= 272 || bucket.transform.localEulerAngles.x <= 65)
             {
@@ -120,7 +120,7 @@ public class CraneControlsController : MonoBehaviour {
         }
         // The sound stops only when all four axes read exactly zero. A small non-zero input inside
         // the dead zone leaves it playing.
-        if (boomRotationInput == 0 && cabRotationInput == 0 && bucketRotaionInput == 0 && DipperRoationInput == 0)
+        if (boomRotationInput == 0 && cabRotationInput == 0 && bucketRotationInput == 0 && dipperRotationInput == 0)
         {
             excavatorSound.SetActive(false);
         }

@@ -11,7 +11,7 @@ public class MudController : MonoBehaviour
     int count;
     Transform mudDetector, truckDetector;
     public GameObject stones;
-    SmoothFollowArrow smoothFollowArroeObj;
+    SmoothFollowArrow smoothFollowArrowObj;
     Camera maincamera;
     HudCameraScript gameManager;
 
@@ -26,7 +26,7 @@ public class MudController : MonoBehaviour
     {
         gameManager = GameObject.FindObjectOfType<HudCameraScript>();
         maincamera = Camera.main;
-        smoothFollowArroeObj = Camera.main.GetComponent<SmoothFollowArrow>();
+        smoothFollowArrowObj = Camera.main.GetComponent<SmoothFollowArrow>();
         mudDetector = GameObject.FindGameObjectWithTag("MudDetector").transform;
         truckDetector = GameObject.FindGameObjectWithTag("TruckDetector").transform;
         dustEffect = GetComponentInChildren<ParticleSystem>();
