@@ -77,7 +77,7 @@ public class GameOver : MonoBehaviour {
 		totalEarning = PlayerPrefs.GetInt ("TotalEarning") + PlayerPrefs.GetInt ("Earning");
 		PlayerPrefs.SetInt ("TotalEarning", totalEarning);
 		timeTxt.text =" " +  PlayerPrefs.GetInt ("Time").ToString()+" Sec";
-		totalEarningTxt.text =" $ " +   PlayerPrefs.GetInt ("Earning").ToString();;
+		totalEarningTxt.text =" $ " +   PlayerPrefs.GetInt ("Earning").ToString();
 	}
 	
 	// Update is called once per frame

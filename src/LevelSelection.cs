@@ -107,7 +107,7 @@ public class LevelSelection : MonoBehaviour
         PlayerPrefs.SetInt("Level", 1);
         for (int i = 0; i < levelButton.Length; i++)
         {
-            levelButton[i].transform.localScale = new Vector3(1f, 1f, 1f);
+            levelButton[i].transform.localScale = Vector3.one;
         }
     }
 
@@ -122,11 +122,11 @@ public class LevelSelection : MonoBehaviour
         // gives 12. A name that does not end in digits makes int.Parse throw.
         if (levelName.Length > 6)
         {
-            levelNumString = string.Empty + levelName[levelName.Length - 2] + levelName[levelName.Length - 1];
+            levelNumString = "" + levelName[levelName.Length - 2] + levelName[levelName.Length - 1];
         }
         else
         {
-            levelNumString = string.Empty + levelName[levelName.Length - 1];
+            levelNumString = "" + levelName[levelName.Length - 1];
         }
         levelNum = int.Parse(levelNumString);
         Debug.Log("Level Number " + levelNum + " is Clicked ");

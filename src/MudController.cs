@@ -40,18 +40,18 @@ public class MudController : MonoBehaviour
 
     void OnTriggerEnter(Collider other)
     {
-        if (other.GetComponent<Collider>().tag == "MudDetector")
+        if (other.tag == "MudDetector")
         {
             truckDetector.gameObject.SetActive(true);
-            transform.parent.transform.GetChild(0).gameObject.SetActive(true);
+            transform.parent.GetChild(0).gameObject.SetActive(true);
             // Turning the mud detector off prevents a second pickup from the same spot.
-            other.transform.gameObject.SetActive(false);
+            other.gameObject.SetActive(false);
             // Stopping first makes Play restart the dust burst from the beginning.
             if (dustEffect.isPlaying)
                 dustEffect.Stop();
             dustEffect.Play();
         }
-        if (other.GetComponent<Collider>().tag == "TruckDetector")
+        if (other.tag == "TruckDetector")
         {
             transform.GetComponentInParent<Rigidbody>().isKinematic = true;
             transform.parent.GetChild(0).gameObject.SetActive(false);
