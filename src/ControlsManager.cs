@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Swaps the on-screen controls between driving and crane modes. count is 1 in vehicle mode and 2
+/// Swaps the on-screen controls between driving and crane modes. mode is 1 in vehicle mode and 2
 /// in crane mode, so each switch runs only from the other mode and repeated presses do nothing.
 /// </summary>
 public class ControlsManager : MonoBehaviour {
@@ -10,7 +10,7 @@ public class ControlsManager : MonoBehaviour {
     public GameObject [] controls;
     public bool isConverted;
 
-    private int count = 1;
+    private int mode = 1;
 
 	// Use this for initialization
 	void Start () {
@@ -27,9 +27,9 @@ public class ControlsManager : MonoBehaviour {
 
     public void VehicleToCrane()
     {
-        if (count == 1)
+        if (mode == 1)
         {
-            count = 2;
+            mode = 2;
             controls[0].GetComponent<Image>().enabled = true;
             controls[1].GetComponent<Image>().enabled = true;
             controls[2].GetComponent<Image>().enabled = true;
@@ -49,9 +49,9 @@ public class ControlsManager : MonoBehaviour {
 
     public void CraneToVehicle()
     {
-        if (count == 2)
+        if (mode == 2)
         {
-            count = 1;
+            mode = 1;
             controls[0].GetComponent<Image>().enabled = false;
             controls[1].GetComponent<Image>().enabled = false;
             controls[2].GetComponent<Image>().enabled = false;
